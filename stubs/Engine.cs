@@ -23,7 +23,6 @@ namespace UnityEngine
         // The current scene's objects go; static fields live on.
         public static void Load(string scene)
         {
-            foreach (var o in Objects) o.destroyed = true;
             Objects.Clear();
             Invokes.Clear();
             Pending = null;

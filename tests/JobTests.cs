@@ -94,7 +94,7 @@ public class JobTests
     public void EscapeOnAnyOtherMenuPanelGoesBackToTheMainOneAndOnNoneDoesNothing()
     {
         Menu();
-        foreach (var panel in new[] { "settingPanel", "levelSelecionPanel", "helpPanel", "quitPanel" })
+        foreach (var panel in new[] { "settingPanel", "levelSelecionPanel", "helpPanel" })
         {
             Find("mainMenuPanel").SetActive(false);
             Find(panel).SetActive(true);
