@@ -60,7 +60,6 @@ public static class Scenes
             var anim = enemy.AddComponent<Animator>();
             anim.eventWhile = ogre ? "OrgeAttack" : "RatAttack";
             anim.eventMessage = "ApplyDamageToPlayer";
-            anim.endState = ogre ? "OrgeDeath" : "RatDeath";
             if (ogre)
                 enemy.AddComponent<OrgeManager>().buttonClickSound = new AudioClip { name = "hit" };
             else

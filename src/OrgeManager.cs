@@ -34,7 +34,8 @@ public class OrgeManager : MonoBehaviour
             sountAttack = false;
         }
         // Clearing deadth and damage makes this branch run once, so DeathOrge is scheduled once.
-        // The 4 s delay leaves time for the death animation.
+        // The 4 s delay leaves time for the death animation, and disabling this script keeps the
+        // dying ogre from walking or attacking again.
         if (gameObject.GetComponent<HealthScript>().deadth)
         {
             gameObject.GetComponent<AudioSource>().Stop();
@@ -46,6 +47,7 @@ public class OrgeManager : MonoBehaviour
             gameObject.GetComponent<HealthScript>().damage = false;
             gameObject.GetComponent<HealthScript>().deadth = false;
             Invoke("DeathOrge", 4);
+            enabled = false;
         }
 
         else if (gameObject.GetComponent<HealthScript>().damage == true && !gameObject.GetComponent<HealthScript>().deadth)

@@ -23,7 +23,7 @@ public class RatManager : MonoBehaviour
     void LateUpdate()
     {
         // Clearing both flags makes this branch run once, scheduling a single DeathRat after 4 s
-        // of death animation.
+        // of death animation; disabling this script keeps the dying rat from walking or attacking.
         if (gameObject.GetComponent<HealthScript>().deadth)
         {
             gameObject.GetComponent<AudioSource>().Stop();
@@ -34,6 +34,7 @@ public class RatManager : MonoBehaviour
             gameObject.GetComponent<HealthScript>().damage = false;
             gameObject.GetComponent<HealthScript>().deadth = false;
             Invoke("DeathRat", 4);
+            enabled = false;
         }
 
         else if (gameObject.GetComponent<HealthScript>().damage == true && !gameObject.GetComponent<HealthScript>().deadth)

@@ -44,7 +44,7 @@ namespace UnityEngine
             {
                 Starts();
                 foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
-                    if (!b.gameObject.destroyed && b.gameObject.activeInHierarchy) Send(b, step);
+                    if (!b.gameObject.destroyed && b.gameObject.activeInHierarchy && b.enabled) Send(b, step);
             }
             double dt = 0.02 * Time.timeScale;
             Clock += dt;
@@ -62,7 +62,7 @@ namespace UnityEngine
                 }
             foreach (var anim in Object.FindObjectsOfType<Animator>())
             {
-                if (anim.eventMessage == null || anim.ended || !anim.GetBool(anim.eventWhile)) { anim.played = 0; continue; }
+                if (anim.eventMessage == null || !anim.GetBool(anim.eventWhile)) { anim.played = 0; continue; }
                 anim.played += dt;
                 if (anim.played < anim.eventEvery - 1e-9) continue;
                 anim.played -= anim.eventEvery;

@@ -28,6 +28,8 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+        // A disabled behaviour gets no updates; its Invokes still run.
+        public bool enabled = true;
         public static void print(object message) => Console.WriteLine(message);
 
         // Calls the method, private ones too, after that many seconds of scaled time; each call adds one more.
@@ -196,19 +198,14 @@ namespace UnityEngine
     public class Animator : Component
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-            ended |= value && name == endState;
-        }
+        public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
 
         // The controller's clips: while the parameter eventWhile is true, the clip's event sends eventMessage
-        // to this object once every eventEvery seconds. endState is a state with no way out (a death).
-        public string eventWhile, eventMessage, endState;
+        // to this object once every eventEvery seconds.
+        public string eventWhile, eventMessage;
         public float eventEvery = 1;
         internal double played;
-        internal bool ended;
     }
 }
 

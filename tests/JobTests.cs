@@ -258,6 +258,7 @@ public class JobTests
         float health = Health;
         Do("wait 3.9");
         Assert.Equal(health, Health);
+        Assert.True(Anim("Ogre1", "OrgeDeath"));
         Do("wait 0.2");
         Assert.DoesNotContain(Engine.Objects, o => o.name == "Ogre1");
     }
@@ -280,8 +281,11 @@ public class JobTests
         Do("wait 1.1");
         Assert.True(Anim("Rat2", "RatAttack"));
         Do("hit Rat2 80");
+        float health = Health;
+        Do("wait 3.9");
         Assert.True(Anim("Rat2", "RatDeath"));
-        Do("wait 4");
+        Assert.Equal(health, Health);
+        Do("wait 0.1");
         Assert.DoesNotContain(Engine.Objects, o => o.name == "Rat2");
     }
 
