@@ -3,6 +3,7 @@
 //   click NAME   a button: the public method NAME of an active behaviour that has one, then a frame
 //   key Escape   the key goes down for one frame
 //   wait S       S seconds of frames
+//   fps N        frames of 1/N s from now on (0.02 s at first); FixedUpdate keeps its 0.02 s step
 //   move X Y Z   puts the player there
 //   hit NAME D   the player's weapon hits NAME for D
 //   touch NAME   the player walks into NAME's trigger
@@ -16,6 +17,8 @@ using UnityEngine.UI;
 
 public static class Host
 {
+    static double frame = 0.02;
+
     public static GameObject Find(string name) =>
         Engine.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no " + name + " in this scene");
 
@@ -34,8 +37,11 @@ public static class Host
                 Engine.Press(Enum.Parse<KeyCode>(words[1]));
                 break;
             case "wait":
-                for (float t = 0; t < Number(1) - 0.001f; t += 0.02f)
-                    Engine.Frame();
+                for (double t = 0; t < Number(1) - 0.001; t += frame)
+                    Engine.Frame(frame);
+                return;
+            case "fps":
+                frame = 1.0 / Number(1);
                 return;
             case "move":
                 Find("player").transform.position = new Vector3(Number(1), Number(2), Number(3));
@@ -56,7 +62,7 @@ public static class Host
             default:
                 throw new ArgumentException("unknown command: " + line);
         }
-        Engine.Frame();
+        Engine.Frame(frame);
     }
 
     static string Text(GameObject o)

@@ -167,13 +167,13 @@ public class LevelManagerScript : MonoBehaviour
         gamePausedStatus = false;
         gameComplete = false;
 
-        // Health restarts at 50 on every load. FixedUpdate copies "PlayerHealth" into the slider,
+        // Health restarts at 50 on every load. Update copies "PlayerHealth" into the slider,
         // so anything that changes health must write this key.
         PlayerPrefs.SetFloat("PlayerHealth", 50) ;
         _HealthSlider.value = PlayerPrefs.GetFloat("PlayerHealth",50);
         print(_HealthSlider.value);
     }
-    public void FixedUpdate()
+    public void Update()
     {
 
        
@@ -192,6 +192,7 @@ public class LevelManagerScript : MonoBehaviour
                 {
                     status = Game_Status.Playing;
                     player.SetActive(true);
+                    radar.SetActive(true);
 
                 }
                 else if (status == Game_Status.Playing)
@@ -218,7 +219,7 @@ public class LevelManagerScript : MonoBehaviour
 
 
                 case Game_Status.Pause:
-                    // The Playing branch never reactivates the radar; only Resume does.
+                    // The Playing branch never reactivates the radar; Escape and Resume do.
                     radar.SetActive(false);
                         canvas1.SetActive(false);
                         gamePausedStatus = true;

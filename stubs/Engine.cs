@@ -16,7 +16,7 @@ namespace UnityEngine
         public static bool Quitted;
         internal static readonly List<(MonoBehaviour target, string method, double due)> Invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
-        internal static double Clock;
+        internal static double Clock, fixedTime;
         internal static string SceneName, Pending;
         static bool loading;
 
@@ -26,6 +26,7 @@ namespace UnityEngine
             Objects.Clear();
             Invokes.Clear();
             Pending = null;
+            fixedTime = 0;
             SceneName = scene;
             loading = true;
             Scenes[scene]();
@@ -38,15 +39,15 @@ namespace UnityEngine
         // The key goes down for the next frame.
         public static void Press(KeyCode key) => Keys.Add(key);
 
-        public static void Frame()
+        // A frame of that many seconds: FixedUpdate once for each whole fixed step of 0.02 s of scaled time
+        // that has gone by, so none or several, then Update and LateUpdate once.
+        public static void Frame(double seconds = 0.02)
         {
-            foreach (var step in new[] { "FixedUpdate", "Update", "LateUpdate" })
-            {
-                Starts();
-                foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
-                    if (!b.gameObject.destroyed && b.gameObject.activeInHierarchy && b.enabled) Send(b, step);
-            }
-            double dt = 0.02 * Time.timeScale;
+            double dt = seconds * Time.timeScale;
+            for (fixedTime += dt; fixedTime > 0.02 - 1e-9; fixedTime -= 0.02)
+                Step("FixedUpdate");
+            Step("Update");
+            Step("LateUpdate");
             Clock += dt;
             for (var due = Due(); due.target != null; due = Due())
             {
@@ -70,6 +71,13 @@ namespace UnityEngine
             }
             Keys.Clear();
             if (Pending != null) Load(Pending);
+        }
+
+        static void Step(string method)
+        {
+            Starts();
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
+                if (!b.gameObject.destroyed && b.gameObject.activeInHierarchy && b.enabled) Send(b, method);
         }
 
         // Sends the message to each behaviour of the object that has the method.

@@ -25,6 +25,7 @@ public class JobTests
         PlayerPrefs.DeleteAll();
         OrgeManager.sountAttack = false;
         Scenes.Register();
+        Host.Do("fps 50");
     }
 
     static void Do(params string[] commands)
@@ -206,7 +207,7 @@ public class JobTests
     }
 
     [Fact]
-    public void EscapePausesAndOnlyResumeBringsTheRadarBack()
+    public void EscapePausesOncePerPressAtAnyFrameRateAndEscapeOrResumeBringsTheRadarBack()
     {
         Play(9);
         var playing = new[] { "player", "AllEnemy", "canvas1", "radar" };
@@ -218,9 +219,14 @@ public class JobTests
         Assert.False(On("PausedPanel"));
         Assert.All(playing, n => Assert.True(On(n)));
         Do("key Escape", "key Escape");
-        Assert.True(On("player"));
-        Assert.False(On("radar"));
+        Assert.All(playing, n => Assert.True(On(n)));
         Do("click PauseGame");
+        Assert.True(On("PausedPanel"));
+
+        // A frame with no fixed step, then one with two.
+        Do("fps 100", "key Escape");
+        Assert.False(On("PausedPanel"));
+        Do("fps 25", "key Escape");
         Assert.True(On("PausedPanel"));
     }
 
