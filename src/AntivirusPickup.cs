@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class AntivirusPickup : MonoBehaviour {
 
 	/// <summary>
-	/// Shared by all pickups; becomes 1 once any is touched.
+	/// Shared by all pickups; becomes 1 once the player touches any.
 	/// </summary>
 	public static int pickup = 0;
 
@@ -15,6 +15,8 @@ public class AntivirusPickup : MonoBehaviour {
 
 	void OnTriggerEnter (Collider other)
 	{
+		if (other.tag != "Player")
+			return;
 		gameObject.SetActive (false);
 		pickup = 1;
 	}

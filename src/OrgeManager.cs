@@ -58,9 +58,9 @@ public class OrgeManager : MonoBehaviour
             EnemyMovementAnim.SetBool("OrgeDeath", false);
             EnemyMovementAnim.SetBool("OrgeDamage", true);
 
-            // Rescheduled every frame while damage is true. The first call fires about 1 s after
-            // the hit and clears it.
-            Invoke("DamageOff", 1);
+            // Scheduled once while damage is true. It fires about 1 s after the hit and clears it.
+            if (!IsInvoking("DamageOff"))
+                Invoke("DamageOff", 1);
         }
         else if (Vector3.Distance(this.player.transform.position, this.transform.position) <= 4.0f && gameObject.GetComponent<HealthScript>().damage == false)
         {

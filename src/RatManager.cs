@@ -43,9 +43,9 @@ public class RatManager : MonoBehaviour
             EnemyMovementAnim.SetBool("RatAttack", false);
             EnemyMovementAnim.SetBool("RatWalk", false);
             EnemyMovementAnim.SetBool("RatDeath", false);
-            // Rescheduled every frame while damage is true. The first call clears it about 1 s
-            // after the hit.
-            Invoke("DamageOff", 1);
+            // Scheduled once while damage is true. It clears it about 1 s after the hit.
+            if (!IsInvoking("DamageOff"))
+                Invoke("DamageOff", 1);
         }
         else if (Vector3.Distance(this.player.transform.position, this.transform.position) <= 1.8f && gameObject.GetComponent<HealthScript>().damage == false)
         {

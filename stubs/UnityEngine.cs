@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
@@ -34,6 +35,7 @@ namespace UnityEngine
 
         // Calls the method, private ones too, after that many seconds of scaled time; each call adds one more.
         public void Invoke(string methodName, float time) => Engine.Invokes.Add((this, methodName, Engine.Clock + time));
+        public bool IsInvoking(string methodName) => Engine.Invokes.Any(i => i.target == this && i.method == methodName);
     }
 
     public class GameObject : Object
