@@ -17,7 +17,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    static double frame = 0.02;
+    static double frame = Engine.FixedStep;
 
     public static GameObject Find(string name) =>
         Engine.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no " + name + " in this scene");

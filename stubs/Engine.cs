@@ -14,6 +14,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static bool Quitted;
+        public const double FixedStep = 0.02;
         internal static readonly List<(MonoBehaviour target, string method, double due)> Invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         internal static double Clock, fixedTime;
@@ -39,12 +40,12 @@ namespace UnityEngine
         // The key goes down for the next frame.
         public static void Press(KeyCode key) => Keys.Add(key);
 
-        // A frame of that many seconds: FixedUpdate once for each whole fixed step of 0.02 s of scaled time
-        // that has gone by, so none or several, then Update and LateUpdate once.
-        public static void Frame(double seconds = 0.02)
+        // A frame of that many seconds: FixedUpdate once for each whole fixed step of scaled time that has
+        // gone by, so none or several, then Update and LateUpdate once.
+        public static void Frame(double seconds = FixedStep)
         {
             double dt = seconds * Time.timeScale;
-            for (fixedTime += dt; fixedTime > 0.02 - 1e-9; fixedTime -= 0.02)
+            for (fixedTime += dt; fixedTime > FixedStep - 1e-9; fixedTime -= FixedStep)
                 Step("FixedUpdate");
             Step("Update");
             Step("LateUpdate");
