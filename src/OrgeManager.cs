@@ -17,7 +17,7 @@ public class OrgeManager : MonoBehaviour
     /// Static and shared by every ogre. Any ogre's hit sets it, and the first ogre whose LateUpdate
     /// runs plays the sound and clears it, so each hit gives one sound.
     /// </summary>
-    public static bool sountAttack = false;
+    public static bool soundAttack = false;
     void Start()
     {
         SoundSource = gameObject.GetComponent<AudioSource>();
@@ -28,10 +28,10 @@ public class OrgeManager : MonoBehaviour
 
     void LateUpdate()
     {
-        if (sountAttack == true)
+        if (soundAttack == true)
         {
             SoundSource.PlayOneShot(buttonClickSound);
-            sountAttack = false;
+            soundAttack = false;
         }
         // Clearing deadth and damage makes this branch run once, so DeathOrge is scheduled once.
         // The 4 s delay leaves time for the death animation, and disabling this script keeps the
@@ -121,12 +121,12 @@ public class OrgeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Deals 3 damage to the object tagged "Player" and raises sountAttack so the hit sound plays
+    /// Deals 3 damage to the object tagged "Player" and raises soundAttack so the hit sound plays
     /// on the next LateUpdate.
     /// </summary>
     public void ApplyDamageToPlayer()
     {
-        sountAttack = true;
+        soundAttack = true;
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         print("attack player....");
         print("player Tag : " + player);

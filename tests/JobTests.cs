@@ -23,7 +23,7 @@ public class JobTests
     {
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
-        OrgeManager.sountAttack = false;
+        OrgeManager.soundAttack = false;
         Scenes.Register();
         Host.Do("fps 50");
     }
