@@ -159,7 +159,7 @@ public class LevelManagerScript : MonoBehaviour
         WeaponData.SetActive(true);
         
         SoundSource = gameObject.GetComponent<AudioSource>();
-        AudioSource[] t=FindObjectsOfType<AudioSource>();
+        AudioSource[] audioSources=FindObjectsOfType<AudioSource>();
 
        
         

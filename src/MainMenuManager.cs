@@ -50,15 +50,15 @@ public class MainMenuManager : MonoBehaviour
 
         // Finds only sources on active objects that exist now. Sources activated or created later
         // keep their own mute state.
-        AudioSource[] t=FindObjectsOfType<AudioSource>();
+        AudioSource[] audioSources=FindObjectsOfType<AudioSource>();
 
         // "Sound" 0, which is also the value when the key is unset, means on and 1 means off. Any
         // other value leaves mute states and the sprite unchanged.
         if (PlayerPrefs.GetInt("Sound") == 0)
         {
-            foreach(AudioSource v in t)
+            foreach(AudioSource audioSource in audioSources)
             {
-                v.mute = false;
+                audioSource.mute = false;
             }
             
             sound.GetComponent<Image>().sprite = SoundOn;
@@ -67,9 +67,9 @@ public class MainMenuManager : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("Sound") == 1)
         {
-            foreach (AudioSource v in t)
+            foreach (AudioSource audioSource in audioSources)
             {
-                v.mute = true;
+                audioSource.mute = true;
             }
             sound.GetComponent<Image>().sprite = SoundOff;
         }
@@ -152,13 +152,13 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     public void SondONOFF()
     {
-        AudioSource[] t = FindObjectsOfType<AudioSource>();
+        AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
         if (PlayerPrefs.GetInt("Sound") == 0)
         {
             PlayerPrefs.SetInt("Sound", 1);
-            foreach (AudioSource v in t)
+            foreach (AudioSource audioSource in audioSources)
             {
-                v.mute = true;
+                audioSource.mute = true;
             }
 
             sound.GetComponent<Image>().sprite = SoundOff;
@@ -166,9 +166,9 @@ public class MainMenuManager : MonoBehaviour
         else if (PlayerPrefs.GetInt("Sound") == 1)
         {
             PlayerPrefs.SetInt("Sound", 0);
-            foreach (AudioSource v in t)
+            foreach (AudioSource audioSource in audioSources)
             {
-                v.mute = false;
+                audioSource.mute = false;
             }
             sound.GetComponent<Image>().sprite = SoundOn;
 
