@@ -57,7 +57,7 @@ public static class Host
                 break;
             case "look":
                 foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy))
-                    Console.WriteLine(string.Join(" ", new[] { o.name, Text(o).Trim() }.Concat(Parameters(o)).Where(s => s != "")));
+                    Console.WriteLine(string.Join(" ", new[] { o.name, Describe(o).Trim() }.Concat(Parameters(o)).Where(s => s != "")));
                 return;
             default:
                 throw new ArgumentException("unknown command: " + line);
@@ -65,7 +65,7 @@ public static class Host
         Engine.Frame(frame);
     }
 
-    static string Text(GameObject o)
+    static string Describe(GameObject o)
     {
         var p = o.transform.position;
         var q = o.transform.rotation;
