@@ -17,8 +17,9 @@ namespace UnityEngine
         public const double FixedStep = 0.02;
         internal static readonly List<(MonoBehaviour target, string method, double due)> Invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
-        internal static double Clock, fixedTime;
+        internal static double Clock;
         internal static string SceneName, Pending;
+        static double fixedTime;
         static bool loading;
 
         // The current scene's objects go; static fields live on.
